@@ -294,11 +294,11 @@ namespace BELVANO.FNBDAL
 					break;
 				}
 				FobjCommon.Execute(ref LobjCon,ref LdsProduct);
-				// On failure the status message is read from @errorCode; case 1 registers
-				// @error_code instead, so this lookup does not match its output name.
+				// On failure the status message is read from the output that the case registered:
+				// @error_code for case 1, @errorCode for the others.
 				if(LobjCon.ReturnStatus!=0)
 				{
-					LsStatusMsg = LobjCon.OutputParameters["@errorCode"].Value.ToString();
+					LsStatusMsg = LobjCon.OutputParameters[LiMethodID == 1 ? "@error_code" : "@errorCode"].Value.ToString();
 				}
 				LdsProduct	= FobjCommon.ReNameLockTable(LdsProduct,null);
 			}

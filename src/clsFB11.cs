@@ -99,10 +99,8 @@ namespace BELVANO.FNBDAL
 			}
 			finally
 			{
-				// The shared helper is cleared after every call, successful or not, so a second
-				// call on the same instance fails at its first use of FobjCommon. Create a new
-				// instance per browse.
-				FobjCommon = null;
+				// Only the local reference is cleared; the instance can browse again.
+				LobjCon = null;
 			}
 		}
 	

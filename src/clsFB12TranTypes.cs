@@ -102,9 +102,8 @@ namespace BELVANO.FNBDAL
             }
             finally
             {
-                // This sets the instance's FobjCommon to null after every call, even a successful
-                // one, so a second call on the same instance fails on WriteLog.
-                FobjCommon = null;
+                // Only the local reference is cleared; the instance can browse again.
+                LobjCon = null;
             }
         }
 

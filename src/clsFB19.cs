@@ -96,9 +96,8 @@ namespace BELVANO.FNBDAL
             }
             finally
             {
-                // This sets the instance's FobjCommon to null after every call, so the instance
-                // cannot run another database call afterwards.
-                FobjCommon = null;
+                // Only the local reference is cleared; the instance can browse again.
+                LobjCon = null;
             }
         }
 

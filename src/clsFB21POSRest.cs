@@ -79,7 +79,7 @@ namespace BELVANO.FNBDAL
             }
             finally
             {
-                FobjCommon = null;
+                LobjCon = null;
             }
         }
 
