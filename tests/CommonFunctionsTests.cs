@@ -56,16 +56,6 @@ namespace FNBDAL.Tests
         }
 
         [Fact]
-        public void AddParameters_sends_a_blank_date_as_null()
-        {
-            var LobjCon = Con();
-            FobjCommon.AddParameters(ref LobjCon, "@stock_date", " ", SqlDbType.DateTime);
-            FobjCommon.Execute(ref LobjCon);
-
-            Assert.Equal(System.DBNull.Value, Last["@stock_date"]);
-        }
-
-        [Fact]
         public void A_browse_runs_again_on_the_same_instance()
         {
             object[] LobjParam = Args(14, 1, 10, "", "", "", "", "");

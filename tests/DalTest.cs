@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using BackOfficeDb;
+using BELVANO.FNBDAL;
 using BELVANO.WISHDB;
 using Xunit;
 
@@ -19,6 +21,8 @@ namespace FNBDAL.Tests
 
         protected DalTest() { BackOfficeDbFactory.Reset(); }
 
+        protected IDAL Dal(Type LtClass) => (IDAL)Activator.CreateInstance(LtClass, new object[] { LogParam });
+
         protected static DBActivity Con() => new DBActivity("BackOffice") { PropertyId = Property, UserId = "dbuser" };
 
         protected static List<BackOfficeDbCall> Calls => BackOfficeDbFactory.Calls;
@@ -28,8 +32,9 @@ namespace FNBDAL.Tests
         protected static void Answer(int LiReturn, params string[] LsOutputs) =>
             BackOfficeDbFactory.Answer(LiReturn, Pairs(LsOutputs), null);
 
-        protected static void AnswerTables(int LiTables) =>
-            BackOfficeDbFactory.Answer(0, null, Enumerable.Range(0, LiTables).Select(i => new DataTable()).ToArray());
+        /// <summary>Queues the next answer with that many result tables (no rows; the data adapter skips a table with no column).</summary>
+        protected static void AnswerTables(int LiTables, int LiReturn = 0, params string[] LsOutputs) =>
+            BackOfficeDbFactory.Answer(LiReturn, Pairs(LsOutputs), Enumerable.Range(0, LiTables).Select(i => new DataTable { Columns = { "c" } }).ToArray());
 
         protected static Dictionary<string, object> Pairs(string[] LsOutputs)
         {
