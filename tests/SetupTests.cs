@@ -4,7 +4,7 @@ using Xunit;
 
 namespace FNBDAL.Tests
 {
-    /// <summary>The F&amp;B setup forms: groups, items, POS links, recipe and transaction groups and types.</summary>
+    /// <summary>The F&amp;B setup forms: groups, items, POS links, recipe and transaction groups and types, control data.</summary>
     public class SetupTests : DalTest
     {
         [Theory]
@@ -31,23 +31,41 @@ namespace FNBDAL.Tests
         }
 
         [Theory]
-        [InlineData(typeof(clsFB12Groups), "backprocdb..fb12q_10_Save")]
-        [InlineData(typeof(clsFB12ItemsSetUp), "backprocdb..fb12q_12_Save")]
-        [InlineData(typeof(clsFB12MainGroups), "backprocdb..fb12q_08_Save")]
-        [InlineData(typeof(clsFB12POSInvDeptLink), "backprocdb..fb12q_06_Save")]
-        [InlineData(typeof(clsFB12RecipeGroups), "backprocdb..fb12q_02_Save")]
-        [InlineData(typeof(clsFB12TranGroups), "backprocdb..fb12q_14_Save")]
-        [InlineData(typeof(clsFB12TranTypes), "backprocdb..fb12q_04_Save")]
-        public void SaveXMLData_saves_a_setup_record_and_reports_status_and_code(Type LtClass, string LsSpName)
+        [InlineData(typeof(clsFB12Groups), 0, "backprocdb..fb12q_10_Save", "@status")]
+        [InlineData(typeof(clsFB12ItemsSetUp), 0, "backprocdb..fb12q_12_Save", "@status")]
+        [InlineData(typeof(clsFB12MainGroups), 0, "backprocdb..fb12q_08_Save", "@status")]
+        [InlineData(typeof(clsFB12POSInvDeptLink), 0, "backprocdb..fb12q_06_Save", "@status")]
+        [InlineData(typeof(clsFB12RecipeGroups), 0, "backprocdb..fb12q_02_Save", "@status")]
+        [InlineData(typeof(clsFB12TranGroups), 0, "backprocdb..fb12q_14_Save", "@status")]
+        [InlineData(typeof(clsFB12TranTypes), 0, "backprocdb..fb12q_04_Save", "@status")]
+        [InlineData(typeof(clsFB13Control), 0, "backprocdb..fb13q_02_Save", "@status_msg")]
+        [InlineData(typeof(clsFB19), 0, "backprocdb..fb19_Save", "@status_msg")]
+        [InlineData(typeof(clsFB21POSRest), 1, "backprocdb..fb21q_03_Save", "@status")]
+        [InlineData(typeof(clsFB32), 0, "backprocdb..fb32_Save", "@status")]
+        public void SaveXMLData_saves_a_record_and_reports_status_and_code(Type LtClass, int LiMethodID, string LsSpName, string LsStatus)
         {
-            Answer(1, "@status", "error700", "@return_code", "7");
+            Answer(1, LsStatus, "error700", "@return_code", "7");
 
-            var LdsResult = Dal(LtClass).SaveXMLData(Con(), 0, new[] { "<d/>", "<lock/>", "<log/>" }, ref StatusMsg);
+            var LdsResult = Dal(LtClass).SaveXMLData(Con(), LiMethodID, new[] { "<d/>", "<lock/>", "<log/>" }, ref StatusMsg);
 
             Assert.Equal(LsSpName, Last.SpName);
             Assert.Equal(new object[] { "<d/>", "<lock/>", "<log/>" }, new[] { Last["@xmldata"], Last["@xmllock"], Last["@xmltranslog"] });
             Assert.Equal(new[] { "LOCKROW" }, Names(LdsResult));
             Assert.Equal("error700|7", StatusMsg);
+        }
+
+        [Fact]
+        public void FB13_LoadDlgData_loads_the_control_data()
+        {
+            object[] LobjParam = { "<lock/>" };
+            AnswerTables(5);
+
+            var LdsResult = new clsFB13Control(LogParam).LoadDlgData(Con(), ref LobjParam, 0, ref ErrorCode, ref ErrorMsg);
+
+            Assert.Equal("backprocdb..fb13q_01_LoadDlg", Last.SpName);
+            Assert.Equal("<lock/>", Last["@xmllock"]);
+            Assert.Equal(Property, Last["@property_id"]);
+            Assert.Equal(new[] { "FNBControl", "LastSaleDate", "Which_POS", "LastSaleDate_Outletwise", "LOCKROW" }, Names(LdsResult));
         }
 
         [Theory]
