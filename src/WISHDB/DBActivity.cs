@@ -61,14 +61,13 @@ namespace BELVANO.WISHDB
         public void Execute(DataSet LdsResult)
         {
             DbConnection LobjConnection = null;
-            DbCommand LobjCommand = null;
             SqlParameter LobjReturn = new SqlParameter("@RETURN_VALUE", SqlDbType.Int);
             try
             {
                 LobjReturn.Direction = ParameterDirection.ReturnValue;
                 LobjConnection = FobjFactory.CreateConnection();
                 LobjConnection.ConnectionString = FsConnectionString;
-                LobjCommand = LobjConnection.CreateCommand();
+                DbCommand LobjCommand = LobjConnection.CreateCommand();
                 LobjCommand.CommandText = SpName;
                 LobjCommand.CommandType = CommandType;
                 LobjCommand.Parameters.Add(LobjReturn);
