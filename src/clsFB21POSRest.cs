@@ -203,7 +203,7 @@ namespace BELVANO.FNBDAL
                         LsStatusMsg = LobjCon.OutputParameters[1].Value.ToString();
                         LsStatusMsg = LsStatusMsg + "|";
 
-                        if (LobjCon.OutputParameters.Count > 1)
+                        if (LobjCon.OutputParameters.Count > 2)
                         {
                             LsStatusMsg = LsStatusMsg + LobjCon.OutputParameters[2].Value;
                         }
@@ -395,7 +395,7 @@ namespace BELVANO.FNBDAL
                                     LsStatusMsg = LobjCon.OutputParameters[1].Value.ToString();
                                     LsStatusMsg = LsStatusMsg + "|";
 
-                                    if (LobjCon.OutputParameters.Count > 1)
+                                    if (LobjCon.OutputParameters.Count > 2)
                                     {
                                         LsStatusMsg = LsStatusMsg + LobjCon.OutputParameters[2].Value;
                                     }
@@ -435,7 +435,7 @@ namespace BELVANO.FNBDAL
                                         LsStatusMsg = LobjCon.OutputParameters[1].Value.ToString();
                                         LsStatusMsg = LsStatusMsg + "|";
 
-                                        if (LobjCon.OutputParameters.Count > 1)
+                                        if (LobjCon.OutputParameters.Count > 2)
                                         {
                                             LsStatusMsg = LsStatusMsg + LobjCon.OutputParameters[2].Value;
                                         }
@@ -473,7 +473,7 @@ namespace BELVANO.FNBDAL
                                         LsStatusMsg = LobjCon.OutputParameters[1].Value.ToString();
                                         LsStatusMsg = LsStatusMsg + "|";
 
-                                        if (LobjCon.OutputParameters.Count > 1)
+                                        if (LobjCon.OutputParameters.Count > 2)
                                         {
                                             LsStatusMsg = LsStatusMsg + LobjCon.OutputParameters[2].Value;
                                         }
@@ -583,7 +583,7 @@ namespace BELVANO.FNBDAL
                                     LsStatusMsg = LobjCon.OutputParameters[1].Value.ToString();
                                     LsStatusMsg = LsStatusMsg + "|";
 
-                                    if (LobjCon.OutputParameters.Count > 1)
+                                    if (LobjCon.OutputParameters.Count > 2)
                                     {
                                         LsStatusMsg = LsStatusMsg + LobjCon.OutputParameters[2].Value;
                                     }

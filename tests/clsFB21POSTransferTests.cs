@@ -111,6 +111,23 @@ namespace FNBDAL.Tests
         }
 
         [Fact]
+        public void A_failure_status_appends_the_second_output_only_when_the_procedure_has_one()
+        {
+            var LobjPOSRest = new clsFB21POSRest(LogParam);
+            Answer(1, "@return_code", "error2001");
+            LobjPOSRest.SaveXMLData(Con(), 9, new[] { "MICROS", "user1" }, ref StatusMsg);
+            Assert.Equal("error2001|", StatusMsg);
+
+            Answer(1, "@status", "error700", "@return_code", "7");
+            LobjPOSRest.SaveXMLData(Con(), 1, new[] { "<d/>", "<lock/>", "<log/>" }, ref StatusMsg);
+            Assert.Equal("error700|7", StatusMsg);
+
+            Answer(1, "@status_msg", "error900");
+            LobjPOSRest.GetPOSMaster(Con(), new[] { "", "user1", "CORP", "", "<header/>" }, Touche(new[] { Property, "O1", PosFile(Master("ESP")) }), ref StatusMsg);
+            Assert.Equal("error900|", StatusMsg);
+        }
+
+        [Fact]
         public void GetSalesData_brings_an_outlets_sales_into_the_back_office_and_confirms_them()
         {
             string LsFile = PosFile(Sale("O1", "2026-12-01", "N", "ESP") + Sale("O1", "2026-12-09", "N", "LATE")
