@@ -58,19 +58,8 @@ namespace FNBDAL.IFA {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class GetPOSMasterCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
-        internal GetPOSMasterCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal GetPOSMasterCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public System.Data.DataSet Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Data.DataSet)(this.results[0]));
-            }
         }
     }
 
@@ -83,19 +72,8 @@ namespace FNBDAL.IFA {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class GetSalesDataCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
-        internal GetSalesDataCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal GetSalesDataCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public System.Data.DataSet Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Data.DataSet)(this.results[0]));
-            }
         }
     }
 
@@ -108,19 +86,8 @@ namespace FNBDAL.IFA {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class UpdateSalesDataCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
-        internal UpdateSalesDataCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal UpdateSalesDataCompletedEventArgs(System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        /// <remarks/>
-        public System.Data.DataSet Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Data.DataSet)(this.results[0]));
-            }
         }
     }
 }
