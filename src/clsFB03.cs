@@ -186,11 +186,11 @@ namespace BELVANO.FNBDAL
 				// before this call.
 				FobjCommon.Execute(ref LobjCon,ref LdsDlg);
 				// A nonzero return status is read as failure, and the code comes from the
-				// @errorCode output parameter; cases 4 to 6 declare no such parameter, so this
-				// lookup depends on them returning zero.
+				// @errorCode output parameter; cases 4 to 6 declare no such parameter, so their
+				// code is the return status itself.
 				if(LobjCon.ReturnStatus!=0)
 				{
-					LsErrorCode 	= 	LobjCon.OutputParameters["@errorCode"].Value.ToString();
+					LsErrorCode 	= 	LobjCon.OutputParameters.Contains("@errorCode") ? LobjCon.OutputParameters["@errorCode"].Value.ToString() : LobjCon.ReturnStatus.ToString();
 				}
 		
 				// Passing null means no table-name list is supplied to the renaming step.

@@ -310,10 +310,11 @@ namespace BELVANO.FNBDAL
                         break;
                 }
                 FobjCommon.Execute(ref LobjCon, ref dsResult);
-                // Output parameter 1 is read as the error code whenever ReturnStatus is non-zero.
+                // On a non-zero ReturnStatus the error code is output parameter 1, or the return
+                // status itself for method 4, which registers no output.
                 if (LobjCon.ReturnStatus != 0)
                 {
-                    LsErrorCode = LobjCon.OutputParameters[1].Value.ToString();
+                    LsErrorCode = LobjCon.OutputParameters.Count > 1 ? LobjCon.OutputParameters[1].Value.ToString() : LobjCon.ReturnStatus.ToString();
                 }
                 dsResult = FobjCommon.ReNameLockTable(dsResult, saLockTables);
             }

@@ -201,8 +201,9 @@ namespace BELVANO.FNBDAL
                 }
 
                 FobjCommon.Execute(ref LobjCon, ref dsResult);
+                // Methods 0 and 2 register no output, so their failure code is the return status.
                 if (LobjCon.ReturnStatus != 0)
-                    LsErrorCode = LobjCon.OutputParameters[1].Value.ToString();
+                    LsErrorCode = LobjCon.OutputParameters.Count > 1 ? LobjCon.OutputParameters[1].Value.ToString() : LobjCon.ReturnStatus.ToString();
                 dsResult = FobjCommon.ReNameLockTable(dsResult, saLockTables);
             }
             catch (Exception ex)

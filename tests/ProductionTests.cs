@@ -33,7 +33,7 @@ namespace FNBDAL.Tests
         }
 
         [Fact]
-        public void FB27_LoadDlgData_1_loads_the_depletion_list_and_reports_its_error_code()
+        public void FB27_LoadDlgData_loads_the_depletion_list_and_reports_its_error_code()
         {
             object[] LobjParam = Args(13, "2026-12-01");
             Answer(1, "@errorCode", "err4800");
@@ -46,6 +46,13 @@ namespace FNBDAL.Tests
             Assert.Equal(Property, Last["@property_id"]);
             Assert.Equal(new[] { "LOCKROW" }, Names(LdsResult));
             Assert.Equal("err4800", ErrorCode);
+
+            // Methods 0 and 2 register no output, so a failure reports the return status.
+            LobjParam = Args(8, "2026-12-01");
+            Answer(2);
+            new clsFB27(LogParam).LoadDlgData(Con(), ref LobjParam, 2, ref ErrorCode, ref ErrorMsg);
+            Assert.Equal("backprocdb..fb27_LoadDlg_saledate_wise_depleted_qty", Last.SpName);
+            Assert.Equal("2", ErrorCode);
         }
 
         [Fact]

@@ -20,6 +20,13 @@ namespace FNBDAL.Tests
             Assert.Equal("v10", Last["@getpositem"]);
             Assert.Equal(new[] { "LOCKROW" }, Names(LdsResult));
             Assert.Equal("err1001", ErrorCode);
+
+            // The recipe list registers no @errorCode, so a failure reports the return status.
+            LobjParam = Args(6);
+            Answer(3);
+            new clsFB03(LogParam).LoadDlgData(Con(), ref LobjParam, 6, ref ErrorCode, ref ErrorMsg);
+            Assert.Equal("backprocdb..fb03_RecipeList", Last.SpName);
+            Assert.Equal("3", ErrorCode);
         }
 
         [Fact]
