@@ -30,11 +30,7 @@ namespace BELVANO.FNBDAL
 
         public DataSet LoadBrwData(DBActivity LobjCon, ref object[] LobjParam, int LiMethodID, ref string LsErrorCode, ref string LsErrorMsg)
         {
-
-            DataSet LdsResult = null;
-
-            return LdsResult;
-
+            return null;
         }
 
         public bool SaveXMLData(DBActivity LobjCon, int LiMethodID, string LsXmlData, int LiRowCount, string LsTaxXML,ref string LsStatusMsg)
@@ -46,9 +42,7 @@ namespace BELVANO.FNBDAL
 
         public DataSet SaveXMLData(DBActivity LobjCon, int LiMethodID, string[] LsXmlData,ref string LsStatusMsg)
         {
-            DataSet LdsResult = null;
-
-            return LdsResult;
+            return null;
         }
 
         public bool SaveRecord(DBActivity con, DataSet ds, string SaveMode, ref string StatusMsg)

@@ -30,8 +30,7 @@ namespace BELVANO.FNBDAL
 
         public DataSet LoadBrwData(DBActivity LobjCon, ref object[] LobjParam, int LiMethodID, ref string LsErrorCode, ref string LsErrorMsg)
         {
-            DataSet ds = null;
-            return ds;
+            return null;
         }
 
         public bool SaveXMLData(DBActivity LobjCon, int LiMethodID, string LsXmlData, int LiRowCount, string LsTaxXML, ref string LsStatusMsg)
@@ -41,8 +40,7 @@ namespace BELVANO.FNBDAL
 
         public DataSet SaveXMLData(DBActivity LobjCon, int LiMethodID, string[] LsXmlData, ref string LsStatusMsg)
         {
-            DataSet ds = null;
-            return ds;
+            return null;
         }
 
         public bool SaveRecord(DBActivity con, DataSet ds, string SaveMode, ref string StatusMsg)

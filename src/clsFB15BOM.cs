@@ -119,8 +119,7 @@ namespace BELVANO.FNBDAL
         /// </summary>
         public DataSet LoadDlgData(DBActivity LobjCon, ref object[] LobjParam, int LiMethodID, ref string LsErrorCode, ref string LsErrorMsg)
         {
-            DataSet LobjDS = null;
-            return LobjDS;
+            return null;
         }
     }
 }

@@ -110,10 +110,7 @@ namespace BELVANO.FNBDAL
         /// </summary>
         public DataSet SaveXMLData(DBActivity LobjCon, int LiMethodID, string[] LsXmlData,  ref string LsStatusMsg)
         {
-            
-            DataSet LobjDS = null;
-            
-            return LobjDS;
+            return null;
         }
         #region Save-Old
         public System.Boolean SaveRecord(DBActivity con, DataSet ds, string SaveMode, ref string StatusMsg)
@@ -139,10 +136,7 @@ namespace BELVANO.FNBDAL
         /// </summary>
         public System.Data.DataSet LoadDlgData(DBActivity LobjCon, ref object[] LobjParam, int LiMethodID, ref string LsErrorCode, ref string LsErrorMsg)
         {
-            string[] lstable = null;
-            DataSet LobjDS = null;
-          
-            return LobjDS;
+            return null;
         }
     }
 }
