@@ -347,7 +347,7 @@ namespace BELVANO.FNBDAL
                     lsCheck = "Y";
                     for (int z = 0; z < lsConnStr.Split('|').Length; z++)
                     {
-                        if (lsConnStr.Split('|')[z].ToString() == ldrInfo[intIndex]["ConnString"].ToString())
+                        if (lsConnStr.Split('|')[z] == ldrInfo[intIndex]["ConnString"].ToString())
                         {
                             lsCheck = "N";
                             break;
@@ -407,10 +407,9 @@ namespace BELVANO.FNBDAL
                                 for (i = 10000; i < ldsTouche.Tables[0].Rows.Count; i = i + 10000)
                                 {
                                     ldsTmp = new DataSet();
-                                    ldvtbl = new DataView();
                                     ldvtbl = new DataView(ldsTouche.Tables[0].Copy());
                                     ldtDel.Rows.Clear();
-                                    ldvtbl.RowFilter = "index_id > " + Convert.ToInt32(i - 10000) + " and index_id <= " + Convert.ToInt32(i);
+                                    ldvtbl.RowFilter = "index_id > " + (i - 10000) + " and index_id <= " + i;
                                     ldtDel = ldvtbl.ToTable();
                                     ldsTmp.Tables.Add(ldtDel);
 
@@ -445,10 +444,9 @@ namespace BELVANO.FNBDAL
                                 if (i >= ldsTouche.Tables[0].Rows.Count)
                                 {
                                     ldsTmp = new DataSet();
-                                    ldvtbl = new DataView();
                                     ldvtbl = new DataView(ldsTouche.Tables[0].Copy());
                                     ldtDel.Rows.Clear();
-                                    ldvtbl.RowFilter = "index_id > " + Convert.ToInt32(i - 10000) + " and index_id <= " + Convert.ToInt32(i);
+                                    ldvtbl.RowFilter = "index_id > " + (i - 10000) + " and index_id <= " + i;
                                     ldtDel = ldvtbl.ToTable();
                                     ldsTmp.Tables.Add(ldtDel);
 
@@ -575,8 +573,7 @@ namespace BELVANO.FNBDAL
                                 FobjCommon.Execute(ref LobjCon, ref ldstbl);
                                 if (LobjCon.ReturnStatus == 0)
                                 {
-                                    string xmlData = ldstbl.GetXml();
-                                    ldstbl2 = FobjPOSIF.UpdateSalesData(xmlData, LobjCon.PropertyId, ldrInfo[intIndex]["ConnString"].ToString(), ldrInfo[intIndex]["OutletId"].ToString(), ref LsStatusMsg);
+                                    ldstbl2 = FobjPOSIF.UpdateSalesData(ldstbl.GetXml(), LobjCon.PropertyId, ldrInfo[intIndex]["ConnString"].ToString(), ldrInfo[intIndex]["OutletId"].ToString(), ref LsStatusMsg);
                                 }
                                 else if (LobjCon.ReturnStatus == 1)
                                 {
