@@ -325,8 +325,8 @@ namespace BELVANO.FNBDAL
 
             string lsXMLdata = null;
             string lsErrorOutlet = null;
-            string lsOldConnStr = null;
-            string lsCheck = null;
+            string lsServiceOK = null;
+            string lsNewConnStr = null;
             string lsConnStr = null;
             int i;
             try
@@ -344,18 +344,18 @@ namespace BELVANO.FNBDAL
                 DataRow[] ldrInfo = LdsServices.Tables["Touche"].Select("PropertyId='" + LobjCon.PropertyId + "'");
                 for (int intIndex = 0; intIndex < ldrInfo.Length; intIndex++)
                 {
-                    lsCheck = "Y";
+                    lsNewConnStr = "Y";
                     for (int z = 0; z < lsConnStr.Split('|').Length; z++)
                     {
                         if (lsConnStr.Split('|')[z] == ldrInfo[intIndex]["ConnString"].ToString())
                         {
-                            lsCheck = "N";
+                            lsNewConnStr = "N";
                             break;
                         }
                     }
                     FobjPOSIF.Url = "http://" + ldrInfo[intIndex]["WebServiceIP"] + "/IFWebService/POSIF.asmx";
-                    lsOldConnStr = "Y";
-                    if (lsCheck == "Y")
+                    lsServiceOK = "Y";
+                    if (lsNewConnStr == "Y")
                     {
                         try
                         {
@@ -365,12 +365,12 @@ namespace BELVANO.FNBDAL
                         }
                         catch (Exception exp)
                         {
-                            lsOldConnStr = "N";
+                            lsServiceOK = "N";
                             lsErrorOutlet = lsErrorOutlet + ldrInfo[intIndex]["OutletId"] + "<br/>";
                         }
                     }
 
-                    if (lsOldConnStr == "Y" && lsCheck == "Y")
+                    if (lsServiceOK == "Y" && lsNewConnStr == "Y")
                     {
                         if (ldsTouche != null)
                         {
@@ -510,12 +510,12 @@ namespace BELVANO.FNBDAL
         {
             DataSet ldstbl = null;
             DataSet ldstbldata = null;
-            DataSet ldstbl2 = null;
+            DataSet ldsUpdated = null;
             DataSet ldsTouche = null;
 
             string lsXMLdata = null;
             string lsErrorOutlet = null;
-            string lsOldConnStr = null;
+            string lsServiceOK = null;
             try
             {
                 FobjPOSIF = new POSIF();
@@ -525,7 +525,7 @@ namespace BELVANO.FNBDAL
                 DataRow[] ldrInfo = LdsServices.Tables["Touche"].Select("PropertyId='" + LobjCon.PropertyId + "'");
                 for (int intIndex = 0; intIndex < ldrInfo.Length; intIndex++)
                 {
-                    lsOldConnStr = "Y";
+                    lsServiceOK = "Y";
                     ldstbldata = new DataSet();
                     LobjCon.CommandType = CommandType.StoredProcedure;
                     FobjCommon.AddParameters(ref LobjCon, "@start_date", LsXmlData[0], SqlDbType.DateTime);
@@ -549,11 +549,11 @@ namespace BELVANO.FNBDAL
                         }
                         catch (Exception exp)
                         {
-                            lsOldConnStr = "N";
+                            lsServiceOK = "N";
                             lsErrorOutlet = lsErrorOutlet + ldrInfo[intIndex]["OutletId"] + "<br/>";
                         }
 
-                        if (lsOldConnStr == "Y")
+                        if (lsServiceOK == "Y")
                         {
                             if (ldsTouche != null)
                             {
@@ -573,7 +573,7 @@ namespace BELVANO.FNBDAL
                                 FobjCommon.Execute(ref LobjCon, ref ldstbl);
                                 if (LobjCon.ReturnStatus == 0)
                                 {
-                                    ldstbl2 = FobjPOSIF.UpdateSalesData(ldstbl.GetXml(), LobjCon.PropertyId, ldrInfo[intIndex]["ConnString"].ToString(), ldrInfo[intIndex]["OutletId"].ToString(), ref LsStatusMsg);
+                                    ldsUpdated = FobjPOSIF.UpdateSalesData(ldstbl.GetXml(), LobjCon.PropertyId, ldrInfo[intIndex]["ConnString"].ToString(), ldrInfo[intIndex]["OutletId"].ToString(), ref LsStatusMsg);
                                 }
                                 else if (LobjCon.ReturnStatus == 1)
                                 {
