@@ -50,7 +50,7 @@ namespace BELVANO.FNBDAL
 		/// <returns>DataSet</returns>
 		public DataSet LoadDlgData(DBActivity LobjCon, ref object[] LobjParam ,int LiMethodID,ref string LsErrorCode,ref string LsErrorMsg)
 		{
-			string[] LsNoColumn = null;
+			string[] LsTableNames = null;
 			DataSet LdsDlg; 
 			
 			try
@@ -194,7 +194,7 @@ namespace BELVANO.FNBDAL
 				}
 		
 				// Passing null means no table-name list is supplied to the renaming step.
-				LdsDlg = FobjCommon.ReNameLockTable(LdsDlg, LsNoColumn);
+				LdsDlg = FobjCommon.ReNameLockTable(LdsDlg, LsTableNames);
 			}
 			catch(System.Exception e)
 			{   

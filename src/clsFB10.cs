@@ -49,7 +49,7 @@ namespace BELVANO.FNBDAL
 		/// <returns>DataSet</returns>
 		public DataSet LoadDlgData(DBActivity LobjCon, ref object[] LobjParam ,int LiMethodID,ref string LsErrorCode,ref string LsErrorMsg)
 		{
-			string[] LsNoColumn = null;
+			string[] LsTableNames = null;
 			DataSet LdsDlg; 
 			
 			try
@@ -91,7 +91,7 @@ namespace BELVANO.FNBDAL
 					LsErrorCode 	= 	LobjCon.OutputParameters["@errorCode"].Value.ToString();
 				}
 		
-				LdsDlg = FobjCommon.ReNameLockTable(LdsDlg, LsNoColumn);
+				LdsDlg = FobjCommon.ReNameLockTable(LdsDlg, LsTableNames);
 			}
 			catch(System.Exception e)
 			{   

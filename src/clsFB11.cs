@@ -53,7 +53,7 @@ namespace BELVANO.FNBDAL
 				FobjCommon.WriteLog("LoadBrwData()");
 				
 				LdsBrw = new DataSet();
-				string[] LsNoColumn = null;
+				string[] LsTableNames = null;
 
 				LobjCon.CommandType = CommandType.StoredProcedure;			
 
@@ -85,11 +85,11 @@ namespace BELVANO.FNBDAL
 				
 				// Only the first two of the four slots are filled; the two result tables are named
 				// BrwData and NoOfRecord, in that order.
-				LsNoColumn = new string[4];
-				LsNoColumn[0] = "BrwData";
-				LsNoColumn[1] = "NoOfRecord";
+				LsTableNames = new string[4];
+				LsTableNames[0] = "BrwData";
+				LsTableNames[1] = "NoOfRecord";
 				 
-				LdsBrw = FobjCommon.ReNameLockTable(LdsBrw,LsNoColumn);
+				LdsBrw = FobjCommon.ReNameLockTable(LdsBrw,LsTableNames);
 					
 				return LdsBrw;
 			}
