@@ -391,7 +391,7 @@ namespace BELVANO.FNBDAL
 					// already holds, so repeated failures build up a pipe-separated list.
 					if(LobjCon.OutputParameters.Count > 0)
 					{
-						LsErrorCode = LsErrorCode+"|"+LobjCon.OutputParameters["@errorCode"].Value.ToString();
+						LsErrorCode = LsErrorCode+FcDivider+LobjCon.OutputParameters["@errorCode"].Value.ToString();
 					}
 				}
 				else

@@ -243,7 +243,7 @@ namespace BELVANO.FNBDAL
 					flag = false;
 					if(LobjCon.OutputParameters.Count > 0)
 					{
-						LsErrorCode = LsErrorCode+"|"+LobjCon.OutputParameters["@errorCode"].Value.ToString();
+						LsErrorCode = LsErrorCode+FcDivider+LobjCon.OutputParameters["@errorCode"].Value.ToString();
 					}
 				}
 				else
