@@ -336,7 +336,7 @@ namespace BELVANO.FNBDAL
                 ldtDel = new DataTable();
 
                 FobjPOSIF = new POSIF();
-                FobjPOSIF.Timeout = -1;
+                FobjPOSIF.Timeout = System.Threading.Timeout.Infinite;
 
                 lsErrorOutlet = "";
                 lsXMLdata = "";
@@ -519,7 +519,7 @@ namespace BELVANO.FNBDAL
             try
             {
                 FobjPOSIF = new POSIF();
-                FobjPOSIF.Timeout = -1;
+                FobjPOSIF.Timeout = System.Threading.Timeout.Infinite;
 
                 lsErrorOutlet = "";
                 DataRow[] ldrInfo = LdsServices.Tables["Touche"].Select("PropertyId='" + LobjCon.PropertyId + "'");
