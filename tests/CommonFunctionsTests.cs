@@ -5,7 +5,7 @@ using Xunit;
 
 namespace FNBDAL.Tests
 {
-    /// <summary>The rules under every job: table naming, output parameters, one run at a time.</summary>
+    /// <summary>The rules under every DAL class: table naming, output parameters, one run at a time.</summary>
     public class CommonFunctionsTests : DalTest
     {
         private readonly clsCommonFunctions FobjCommon = new clsCommonFunctions(new object[] { "user1", Property }, "tests");
