@@ -510,7 +510,6 @@ namespace BELVANO.FNBDAL
         {
             DataSet ldstbl = null;
             DataSet ldstbldata = null;
-            DataSet ldsUpdated = null;
             DataSet ldsTouche = null;
 
             string lsXMLdata = null;
@@ -573,7 +572,7 @@ namespace BELVANO.FNBDAL
                                 FobjCommon.Execute(ref LobjCon, ref ldstbl);
                                 if (LobjCon.ReturnStatus == 0)
                                 {
-                                    ldsUpdated = FobjPOSIF.UpdateSalesData(ldstbl.GetXml(), LobjCon.PropertyId, ldrInfo[intIndex]["ConnString"].ToString(), ldrInfo[intIndex]["OutletId"].ToString(), ref LsStatusMsg);
+                                    FobjPOSIF.UpdateSalesData(ldstbl.GetXml(), LobjCon.PropertyId, ldrInfo[intIndex]["ConnString"].ToString(), ldrInfo[intIndex]["OutletId"].ToString(), ref LsStatusMsg);
                                 }
                                 else if (LobjCon.ReturnStatus == 1)
                                 {
